@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class AimController : MonoBehaviour {
+public Vector3 axis = Vector3.forward;
+public string  input = "Mouse X";
+public static float sensibility = 15;
+
+public bool    limit;
+public float   minLimit = -60;
+public float   maxLimit = +60;
+
+private float angle;
+public float shiftTime = 0.1f;
+private Quaternion oridin;
+
+void Start () {
+	oridin = transform.localRotation;
+}
+	
+void Update () {
+	var rotation = oridin;
+
+	// Angle accumulates; without limit it grows unbounded.
+	angle += Input.GetAxis(input) * sensibility;
+	if(limit){
+		angle = Mathf.Clamp(angle,minLimit,maxLimit);
+	}
+	
+	rotation *= Quaternion.AngleAxis(angle,oridin * axis);
+	
+	// shiftTime / deltaTime is 5 at 0.02 s frames; Lerp clamps this to 1, so it usually snaps.
+	transform.localRotation = Quaternion.Lerp(transform.localRotation,rotation,shiftTime / Time.deltaTime);
+}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the child on its starting ray from the parent, pulled in to any hit within the starting
+/// distance.
+/// </summary>
+public class AsistPosition :MonoBehaviour{
+	private float oridinRange;
+	private Vector3 oridinDirection;
+	public float shiftTime = 1;
+	
+	public LayerMask layer;
+	void Start () {
+		oridinRange	 = transform.localPosition.magnitude;
+		oridinDirection = transform.localPosition.normalized;
+	}
+	
+	void Update () {
+		if(transform.parent == null) return;
+		
+		RaycastHit hit;
+		if(Physics.Raycast(transform.parent.position,transform.parent.TransformDirection(oridinDirection),out hit,oridinRange,layer.value)){
+			// Eases toward the hit point by deltaTime / shiftTime per frame, e.g. 2% at 0.02 s and
+			// shiftTime 1.
+			transform.localPosition = Vector3.Lerp(transform.localPosition,oridinDirection * hit.distance,Time.deltaTime / shiftTime);
+		}else{
+			transform.localPosition = Vector3.Lerp(transform.localPosition,oridinDirection * oridinRange,Time.deltaTime / shiftTime);
+		}
+	}
+}

@@ -1,0 +1,82 @@
+using UnityEngine;
+
+public class GameRuleController : MonoBehaviour {
+
+public Team[] teams;
+public Match match;
+public Priority priority;
+
+/// <summary>
+/// Rank of a team: with Win, the count of teams whose sum is lower; with Lose, those with a higher
+/// sum. Ties add nothing.
+/// </summary>
+public int this[Team team]{
+	get{
+		int score = 0;
+		foreach(Team t in teams){
+			switch(priority){
+			case(Priority.Win):
+				if(t.sum < team.sum){
+					score ++;
+				}
+				break;
+			case(Priority.Lose):
+				if(team.sum < t.sum){
+					score ++;
+				}
+				break;
+			}
+		}
+		
+		return score;
+	}
+}
+
+/// <summary>
+/// Ends the match by disabling itself, which fires OnDisable and its Win and Lose messages.
+/// </summary>
+void Update(){
+	switch(match){
+	case(Match.Survival):
+		int liveCount,jumpCount;
+		liveCount = 0;
+		jumpCount = 0;
+		foreach(Team team in teams){
+			if(team.live){
+				liveCount ++;
+			}else{
+				jumpCount ++;
+			}
+		}
+
+		switch(priority){
+		case(Priority.Win):
+			// Win ends while at least one team lives and at most one is out.
+			if(0 < liveCount && jumpCount <= 1){
+				enabled = false;
+			}
+			break;
+		case(Priority.Lose):
+			if(liveCount <= 1 && 0 < jumpCount){
+				enabled = false;
+			}
+			break;
+		}
+		break;
+	}
+}
+
+/// <summary>
+/// Also runs when the object is disabled or destroyed for any other reason, so Win or Lose can be
+/// sent outside a finished match.
+/// </summary>
+void OnDisable(){
+	foreach(Team team in teams){
+		if(team.live){
+			SendMessage("Win",team,SendMessageOptions.DontRequireReceiver);
+		}else{
+			SendMessage("Lose",team,SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Comparison kinds from Less to GreaterEqual.
+/// </summary>
+public enum PassMode
+{
+	Less,
+	LessEqual,
+	Greater,
+	GreaterEqual
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Outcome priority values: Win or Lose.
+/// </summary>
+public enum Priority
+{
+	Win,
+	Lose
+}

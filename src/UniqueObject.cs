@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class UniqueObject : MonoBehaviour {
+/// <summary>
+/// Any object that finds another UniqueObject destroys itself, so the one already present survives.
+/// </summary>
+void Awake(){
+	DontDestroyOnLoad (gameObject);
+
+	var objects = FindObjectsOfType(typeof(UniqueObject));
+	foreach (var unique in objects){
+		var target = unique as UniqueObject;
+		if(gameObject != target.gameObject){
+			Destroy(gameObject);
+		}
+	}
+}
+}
