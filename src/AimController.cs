@@ -28,7 +28,7 @@ void Update () {
 	
 	rotation *= Quaternion.AngleAxis(angle,oridin * axis);
 	
-	// shiftTime / deltaTime is 5 at 0.02 s frames; Lerp clamps this to 1, so it usually snaps.
-	transform.localRotation = Quaternion.Lerp(transform.localRotation,rotation,shiftTime / Time.deltaTime);
+	// Eases toward the goal by deltaTime / shiftTime per frame.
+	transform.localRotation = Quaternion.Lerp(transform.localRotation,rotation,Time.deltaTime / shiftTime);
 }
 }

@@ -16,9 +16,9 @@ public class HealthController : Member {
 			// Captured before the change so Die fires only on the transition from passing to not
 			// passing.
 			bool pass = GetPass();
+			int before = _health;
 			_health = Mathf.Clamp(value,0,maxHealth);
-			// Fires only when the value had to be clamped, not on every change.
-			if(0 < Mathf.Abs(_health - value)){
+			if(0 < Mathf.Abs(_health - before)){
 				SendMessage("OnHealthChanged",_health,SendMessageOptions.DontRequireReceiver);
 			}
 			if(!GetPass() && pass){

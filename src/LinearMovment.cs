@@ -16,7 +16,6 @@ void LateUpdate () {
 	if(float.MinValue < difference.magnitude && difference.magnitude < float.MaxValue){
 		transform.position += difference;
 	}
-	// before stores this object's position, not the target's.
-	before 	= transform.position;
+	before 	= target.position;
 }
 }

@@ -90,6 +90,6 @@ public class StrikeMember : Member
 		// moves magnitude per frame.
 		controller.Move(
 			PlayerMovementController.LevelingOff(
-				Vector3.Slerp(controller.velocity,Quaternion.AngleAxis(angle,axis)*Vector3.forward,Time.deltaTime)*magnitude,axis));
+				Vector3.Slerp(controller.velocity,Quaternion.AngleAxis(angle,axis)*Vector3.forward,Time.deltaTime),axis)*magnitude);
 	}
 }
