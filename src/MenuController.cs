@@ -18,34 +18,34 @@ public class MenuController : MonoBehaviour {
 	private void Update(){
 		int current = (int)controll;
 		if(0 <= current && current < controllers.Length){
-			// On a change the old controller gets Exit before the new one gets Init. An
-			// out-of-range value leaves the last one selected, with no Exit.
+			// On a change the old controller gets ToExit before the new one gets ToInitialize. An
+			// out-of-range value leaves the last one selected, with no ToExit.
 			if(current != before){
 				if(0 <= before && before < controllers.Length){
-					// SendMessage requires a receiver here, so every controller needs Exit, Init
-					// and the key handlers.
-					controllers[before].SendMessage("Exit");
+					// SendMessage requires a receiver here, so every controller needs ToExit,
+					// ToInitialize and the key handlers (ToUp, ToDown, ToLeft, ToRight, ToEnter, ToCancel).
+					controllers[before].SendMessage("ToExit");
 				}
 				before = current;
-				controllers[current].SendMessage("Init");
+				controllers[current].SendMessage("ToInitialize");
 			}
 			if(Input.GetKeyDown(up)){
-				controllers[current].SendMessage("Up");
+				controllers[current].SendMessage("ToUp");
 			}
 			if(Input.GetKeyDown(down)){
-				controllers[current].SendMessage("Down");
+				controllers[current].SendMessage("ToDown");
 			}
 			if(Input.GetKeyDown(left)){
-				controllers[current].SendMessage("Left");
+				controllers[current].SendMessage("ToLeft");
 			}
 			if(Input.GetKeyDown(right)){
-				controllers[current].SendMessage("Right");
+				controllers[current].SendMessage("ToRight");
 			}
 			if(Input.GetKeyDown(enter)){
-				controllers[current].SendMessage("Enter");
+				controllers[current].SendMessage("ToEnter");
 			}
 			if(Input.GetKeyDown(cancel)){
-				controllers[current].SendMessage("Cancel");
+				controllers[current].SendMessage("ToCancel");
 			}
 		}
 

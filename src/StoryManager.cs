@@ -17,27 +17,45 @@ public string text;
 public Texture background;
 
 public bool isReading;
+private int line;
 
+/// <summary>
+/// Shows the story's line at index; past the last line reading stops, and there is none before the first.
+/// </summary>
+private void Show(int index){
+	string[] lines = story.text.Split('\n');
+	if(index < 0) return;
+	line = index;
+	isReading = index < lines.Length;
+	text = isReading ? lines[index] : "";
+}
+private void Step(int step){
+	if(isReading) Show(line + step);
+}
 private void ToInitialize(){
-	
+	Show(0);
 }
 private void ToEnter(){
-	
+	Step(1);
 }
 private void ToCancel(){
-	
+	ToExit();
+}
+private void ToExit(){
+	isReading = false;
+	text = "";
 }
 private void ToUp(){
-	
+	Step(-1);
 }
 private void ToDown(){
-	
+	Step(1);
 }
 private void ToLeft(){
-	
+	Step(-1);
 }
 private void ToRight(){
-	
+	Step(1);
 }
 private void OnGUI(){
 	GUI.matrix = Matrix4x4.TRS (Vector3.zero, 

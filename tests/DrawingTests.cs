@@ -156,4 +156,39 @@ public class DrawingTests {
 		Assert.Equal(new[] { "first 0.5 gauge [0,0 10x10]", "first 0.75 gauge [0,0 10x10]", "first 0.875 gauge [0,0 10x10]" }, shown.Take(3));
 		Assert.Equal(new[] { "second", "second", "second", "first", "first" }, shown.Skip(3).Select(s => s.Split(' ')[0]));
 	}
+
+	[Fact]
+	public void StoryDrawsItsLineOverItsBackgroundAndTheMenuPagesIt() {
+		MenuController menu = null;
+		StoryManager story = null, other = null;
+		Scene.Build(() => {
+			StoryManager Story(string text) {
+				var manager = Scene.Add<StoryManager>("story");
+				manager.story = new TextAsset(text);
+				manager.GetComponent<MenuController>().controllers = new GameObject[0];
+				manager.fieldRect = new Rect(0, 400, 800, 200);
+				return manager;
+			}
+			story = Story("first\nsecond");
+			story.background = new Texture { name = "paper" };
+			story.style = new GUIStyle { name = "story" };
+			other = Story("other");
+			menu = story.GetComponent<MenuController>();
+			menu.controllers = new[] { story.gameObject, other.gameObject };
+		});
+		Assert.Equal(new[] { "paper [0,400 800x200] story", "first [0,400 800x200] story" }, Scene.Run(1).Take(2));
+		var shown = new List<string>();
+		foreach (var key in new[] { KeyCode.Space, KeyCode.UpArrow, KeyCode.RightArrow, KeyCode.DownArrow }) {
+			Engine.keys.Add(key);
+			Scene.Run(1);
+			shown.Add(story.text + " " + story.isReading);
+		}
+		Assert.Equal(new[] { "second True", "first True", "second True", " False" }, shown);
+		menu.controll = 1;
+		Scene.Run(1);
+		Assert.True(other.isReading);
+		menu.controll = 0;
+		Scene.Run(1);
+		Assert.Equal(new[] { " False", "first True" }, new[] { other.text + " " + other.isReading, story.text + " " + story.isReading });
+	}
 }
