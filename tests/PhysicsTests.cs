@@ -62,7 +62,7 @@ public class PhysicsTests {
 		member.standard.position = contact + new Vector3(0, 0, 6);
 		Assert.Equal(0, member.GetScore(), 4);
 
-		foreach (var wall in Object.FindObjectsOfType(typeof(Recorder)).Where(r => r.name == "wall")) Object.Destroy(wall);
+		foreach (Recorder wall in Object.FindObjectsOfType(typeof(Recorder)).Where(r => r.name == "wall")) Object.Destroy(wall.gameObject);
 		Scene.Run(100);
 		Assert.False(member.GetPass());
 	}

@@ -67,7 +67,7 @@ public class Object {
 		return copy;
 	}
 	public static void Destroy(Object obj) {
-		Engine.destroying.Add(Owner(obj));
+		Engine.destroying.Add(obj);
 	}
 	public static void DontDestroyOnLoad(Object target) {
 		Engine.kept.Add(Owner(target));
