@@ -11,7 +11,7 @@ public static class Network {
 	/// Each view that isMine writes; every other view with its viewID reads what it wrote.
 	/// </summary>
 	internal static void Serialize() {
-		var views = Engine.scene.ToArray().SelectMany(o => o.components).OfType<NetworkView>().Where(v => v.woken && v.enabled).ToArray();
+		var views = Engine.Components<NetworkView>().Where(v => v.woken && v.enabled).ToArray();
 		foreach (var writer in views.Where(v => v.isMine)) {
 			var stream = new BitStream { isWriting = true };
 			Send(writer, stream);

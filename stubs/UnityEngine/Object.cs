@@ -20,7 +20,7 @@ public class Object {
 		return !(a == b);
 	}
 
-	static GameObject Owner(Object o) {
+	internal static GameObject Owner(Object o) {
 		return o as GameObject ?? ((Component)o).gameObject;
 	}
 	/// <summary>
@@ -73,7 +73,7 @@ public class Object {
 		Engine.kept.Add(Owner(target));
 	}
 	public static Object[] FindObjectsOfType(Type type) {
-		return Engine.scene.SelectMany(o => o.components).Where(c => type.IsInstanceOfType(c)).ToArray();
+		return Engine.Components<Component>().Where(c => type.IsInstanceOfType(c)).ToArray();
 	}
 	public static Object FindObjectOfType(Type type) {
 		return FindObjectsOfType(type).FirstOrDefault();

@@ -16,7 +16,7 @@ public class Collider : Component {
 		return axes.All(i => Mathf.Abs(transform.position[i] - other.transform.position[i]) < extents[i] + other.extents[i] - 1e-4f);
 	}
 	internal static IEnumerable<Collider> All() {
-		return Engine.scene.ToArray().SelectMany(o => o.components).OfType<Collider>().Where(c => c.enabled);
+		return Engine.Components<Collider>().Where(c => c.enabled);
 	}
 }
 
@@ -155,7 +155,7 @@ public static class Physics {
 	/// collider first overlaps a trigger.
 	/// </summary>
 	internal static void Step() {
-		foreach (var body in Engine.scene.ToArray().SelectMany(o => o.components).OfType<Rigidbody>()) {
+		foreach (var body in Engine.Components<Rigidbody>()) {
 			body.velocity += gravity * Time.deltaTime;
 			body.transform.position += body.velocity * Time.deltaTime;
 		}
