@@ -20,8 +20,8 @@ public class CharacterMovementControll : MonoBehaviour {
 	/// does not overshoot.
 	/// </summary>
 	public IEnumerator Walk(Vector3 target,float time){
-		// A second call while walking only waits one frame, then walks anyway.
-		if(isWalking) yield return 0;
+		// A second call while walking waits until the earlier walk has finished.
+		while(isWalking) yield return 0;
 		
 		isWalking = true;
 		SendMessage("OnWalk",target,SendMessageOptions.DontRequireReceiver);

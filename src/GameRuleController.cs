@@ -51,8 +51,8 @@ void Update(){
 
 		switch(priority){
 		case(Priority.Win):
-			// Win ends while at least one team lives and at most one is out.
-			if(0 < liveCount && jumpCount <= 1){
+			// Win ends once a team is out while at least one still lives.
+			if(0 < liveCount && 0 < jumpCount){
 				enabled = false;
 			}
 			break;

@@ -28,9 +28,8 @@ public class ObjectControll : MonoBehaviour
 	/// </summary>
 	public IEnumerator MoveRoutine(Vector3 position,float time)
 	{
-		// A busy routine waits one frame only, then runs anyway, so overlapping calls can both
-		// drive position.
-		if(moveProcessing)
+		// A busy routine waits until the earlier one has finished, so overlapping calls run in turn.
+		while(moveProcessing)
 			yield return null;
 		
 		moveProcessing=true;
@@ -63,7 +62,7 @@ public class ObjectControll : MonoBehaviour
 	/// </summary>
 	public IEnumerator SpinRoutine(Quaternion spin,float time)
 	{
-		if(spinProcessing)
+		while(spinProcessing)
 			yield return null;
 		
 		spinProcessing=true;
@@ -93,7 +92,7 @@ public class ObjectControll : MonoBehaviour
 	/// </summary>
 	public IEnumerator ZoomRoutine(Vector3 zoom,float time)
 	{
-		if(zoomProcessing)
+		while(zoomProcessing)
 			yield return null;
 		
 		zoomProcessing=true;

@@ -45,9 +45,9 @@ public class PlayerMovementController : MonoBehaviour
 		else
 			verticalVelocity-=Physics.gravity.magnitude*Time.deltaTime*fallMultiplier;
 		
-		// Horizontal motion is flattened to unit length then tilted by the ground slope only while
-		// grounded; vertical speed is added separately.
-		controller.Move((controller.isGrounded?incleration:Quaternion.identity)*LevelingOff(transform.TransformDirection(horizonVelocity),Vector3.up)+Vector3.up*verticalVelocity);
+		// Horizontal motion is flattened, keeping its length, then tilted by the ground slope only while
+		// grounded; vertical speed is added separately, per second.
+		controller.Move((controller.isGrounded?incleration:Quaternion.identity)*LevelingOff(transform.TransformDirection(horizonVelocity),Vector3.up)*horizonVelocity.magnitude+Vector3.up*verticalVelocity*Time.deltaTime);
 	}
 	
 	void OnControllerColliderHit(ControllerColliderHit hit)

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[RequireComponent(typeof(ReadyController))]
+[RequireComponent(typeof(ResultController))]
 [ExecuteInEditMode]
 public class ResultDrawer : MonoBehaviour
 {

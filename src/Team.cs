@@ -11,6 +11,7 @@ public class Team {
 		get{
 			float sum = 0;
 			foreach(Member m in members){
+				if(m == null) continue;
 				sum += m.GetScore();
 			}
 			return sum;

@@ -31,7 +31,7 @@ public class CoreTests {
 		Scene.Build(() => {
 			rules = Scene.Add<GameRuleController>("rules");
 			rules.gameObject.AddComponent<Recorder>();
-			alive = new Team { name = "alive", members = new Member[] { Member(3), Member(0) } };
+			alive = new Team { name = "alive", members = new Member[] { Member(3), Member(0), null } };
 			out_ = new Team { name = "out", members = new Member[] { Member(0) }, liveAtAll = true };
 			rules.teams = new[] { alive, out_ };
 			rules.match = Match.Survival;
@@ -49,6 +49,8 @@ public class CoreTests {
 		Scene.Run(1);
 		Assert.True(rules.enabled);
 		rules.priority = Priority.Win;
+		Scene.Run(1);
+		Assert.True(rules.enabled);
 		rules.teams = new[] { out_, out_ };
 		Scene.Run(1);
 		Assert.True(rules.enabled);

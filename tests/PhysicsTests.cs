@@ -85,19 +85,19 @@ public class PhysicsTests {
 		Assert.False(player.isGrounded);
 		Engine.axes["Horizontal"] = 1;
 		Scene.Run(20);
-		Assert.True(player.transform.position.y > 100);
+		Assert.Equal(4.30, player.transform.position.y, 2);
 		Assert.Equal(0, player.transform.position.x);
 		Engine.buttons.Clear();
 		while (!player.isGrounded) Scene.Run(1);
 		Assert.Equal(1, player.transform.position.y, 4);
 		Scene.Run(3);
-		Assert.True(player.transform.position.x > 1);
+		Assert.Equal(0.105, player.transform.position.x, 3);
 		Assert.Equal(1, player.transform.position.y, 4);
 		Engine.axes.Clear();
 		Engine.buttons.Add("Jump");
 		Scene.Run(1);
 		Engine.buttons.Clear();
-		Assert.True(player.transform.position.y > 5);
+		Assert.Equal(1.196, player.transform.position.y, 3);
 	}
 
 	[Fact]
