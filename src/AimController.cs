@@ -11,14 +11,14 @@ public float   maxLimit = +60;
 
 private float angle;
 public float shiftTime = 0.1f;
-private Quaternion oridin;
+private Quaternion origin;
 
 void Start () {
-	oridin = transform.localRotation;
+	origin = transform.localRotation;
 }
 	
 void Update () {
-	var rotation = oridin;
+	var rotation = origin;
 
 	// Angle accumulates; without limit it grows unbounded.
 	angle += Input.GetAxis(input) * sensibility;
@@ -26,7 +26,7 @@ void Update () {
 		angle = Mathf.Clamp(angle,minLimit,maxLimit);
 	}
 	
-	rotation *= Quaternion.AngleAxis(angle,oridin * axis);
+	rotation *= Quaternion.AngleAxis(angle,origin * axis);
 	
 	// Eases toward the goal by deltaTime / shiftTime per frame.
 	transform.localRotation = Quaternion.Lerp(transform.localRotation,rotation,Time.deltaTime / shiftTime);

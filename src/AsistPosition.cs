@@ -5,26 +5,26 @@ using UnityEngine;
 /// distance.
 /// </summary>
 public class AsistPosition :MonoBehaviour{
-	private float oridinRange;
-	private Vector3 oridinDirection;
+	private float originRange;
+	private Vector3 originDirection;
 	public float shiftTime = 1;
 	
 	public LayerMask layer;
 	void Start () {
-		oridinRange	 = transform.localPosition.magnitude;
-		oridinDirection = transform.localPosition.normalized;
+		originRange	 = transform.localPosition.magnitude;
+		originDirection = transform.localPosition.normalized;
 	}
 	
 	void Update () {
 		if(transform.parent == null) return;
 		
 		RaycastHit hit;
-		if(Physics.Raycast(transform.parent.position,transform.parent.TransformDirection(oridinDirection),out hit,oridinRange,layer.value)){
+		if(Physics.Raycast(transform.parent.position,transform.parent.TransformDirection(originDirection),out hit,originRange,layer.value)){
 			// Eases toward the hit point by deltaTime / shiftTime per frame, e.g. 2% at 0.02 s and
 			// shiftTime 1.
-			transform.localPosition = Vector3.Lerp(transform.localPosition,oridinDirection * hit.distance,Time.deltaTime / shiftTime);
+			transform.localPosition = Vector3.Lerp(transform.localPosition,originDirection * hit.distance,Time.deltaTime / shiftTime);
 		}else{
-			transform.localPosition = Vector3.Lerp(transform.localPosition,oridinDirection * oridinRange,Time.deltaTime / shiftTime);
+			transform.localPosition = Vector3.Lerp(transform.localPosition,originDirection * originRange,Time.deltaTime / shiftTime);
 		}
 	}
 }

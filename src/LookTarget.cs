@@ -15,11 +15,11 @@ public class LookTarget : MonoBehaviour
 	/// Rest rotation captured in Start; view and the limits are measured from it, not from the
 	/// current rotation.
 	/// </summary>
-	private Quaternion oridinRotation;
+	private Quaternion originRotation;
 	
 	void Start()
 	{
-		oridinRotation=transform.localRotation;
+		originRotation=transform.localRotation;
 	}
 	
 	void LateUpdate()
@@ -47,8 +47,8 @@ public class LookTarget : MonoBehaviour
 		{
 			// Clamps how far the look direction may swing from the rest view, e.g. minLimit 0 and
 			// maxLimit 45 cap a 90 degree target at 45.
-			float angle=Mathf.Clamp(Vector3.Angle(oridinRotation*view.normalized,direction),minLimit,maxLimit);
-			direction=Quaternion.AngleAxis(angle,Vector3.Cross(oridinRotation*view.normalized,direction))*(oridinRotation*view.normalized);
+			float angle=Mathf.Clamp(Vector3.Angle(originRotation*view.normalized,direction),minLimit,maxLimit);
+			direction=Quaternion.AngleAxis(angle,Vector3.Cross(originRotation*view.normalized,direction))*(originRotation*view.normalized);
 			Debug.Log(angle);
 		}
 		
@@ -56,7 +56,7 @@ public class LookTarget : MonoBehaviour
 		// snaps straight to the goal.
 		transform.localRotation=Quaternion.Lerp(
 			transform.localRotation,
-			Quaternion.FromToRotation(oridinRotation*view.normalized,direction.normalized)*oridinRotation,
+			Quaternion.FromToRotation(originRotation*view.normalized,direction.normalized)*originRotation,
 			Time.deltaTime/shiftTime);
 	}
 }
