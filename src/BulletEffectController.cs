@@ -15,17 +15,17 @@ private LineRenderer lineRenderer;
 /// </summary>
 public Collider Fire(Ray ray){
 	RaycastHit hit;
-	LineRenderer instatiate = ((GameObject)Instantiate(gameObject,ray.origin,Quaternion.LookRotation(ray.direction))).GetComponent<LineRenderer>();
-	instatiate.useWorldSpace = true;
-	instatiate.SetVertexCount(2);
-	instatiate.SetPosition(0,ray.origin);
+	LineRenderer instance = ((GameObject)Instantiate(gameObject,ray.origin,Quaternion.LookRotation(ray.direction))).GetComponent<LineRenderer>();
+	instance.useWorldSpace = true;
+	instance.SetVertexCount(2);
+	instance.SetPosition(0,ray.origin);
 	// Range is the fog end distance, so hits beyond visible range are ignored.
 	if(Physics.Raycast(ray,out hit,RenderSettings.fogEndDistance,layer.value)){
-		instatiate.SetPosition(1,hit.point);
+		instance.SetPosition(1,hit.point);
 		Instantiate(flash,hit.point,Quaternion.FromToRotation(Vector3.up,hit.normal) * flash.transform.rotation);
 		return hit.collider;
 	}else{
-		instatiate.SetPosition(1,ray.GetPoint(RenderSettings.fogEndDistance));
+		instance.SetPosition(1,ray.GetPoint(RenderSettings.fogEndDistance));
 		return null;
 	}
 }

@@ -37,14 +37,14 @@ public class ObjectControll : MonoBehaviour
 		SendMessage("OnMove",position,SendMessageOptions.DontRequireReceiver);
 		
 		float currentTime=0.0f;
-		Vector3 initialPositon=transform.position;
+		Vector3 initialPosition=transform.position;
 	
 		do
 		{
 			// Clamping keeps the last step at exactly time, so the loop ends and the ratio never
 			// passes 1; time of zero would divide by zero.
 			currentTime=Mathf.Clamp(currentTime+Time.deltaTime,0.0f,time);
-			transform.position=Vector3.Lerp(initialPositon,position,currentTime/time);
+			transform.position=Vector3.Lerp(initialPosition,position,currentTime/time);
 			
 			yield return null;
 		}while(currentTime<time);
@@ -70,12 +70,12 @@ public class ObjectControll : MonoBehaviour
 		SendMessage("OnSpin",spin,SendMessageOptions.DontRequireReceiver);
 		
 		float currentTime=0.0f;
-		Quaternion initialEuler=transform.rotation;
+		Quaternion initialRotation=transform.rotation;
 		
 		do
 		{
 			currentTime=Mathf.Clamp(currentTime+Time.deltaTime,0.0f,time);
-			transform.rotation=Quaternion.Lerp(initialEuler,spin,currentTime/time);
+			transform.rotation=Quaternion.Lerp(initialRotation,spin,currentTime/time);
 			
 			yield return null;
 		}while(currentTime<time);

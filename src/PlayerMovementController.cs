@@ -16,7 +16,7 @@ public class PlayerMovementController : MonoBehaviour
 	private Vector3 horizonVelocity=Vector3.zero;
 	private float verticalVelocity;
 	private int jumpCount;
-	private Quaternion incleration=Quaternion.identity;
+	private Quaternion inclination=Quaternion.identity;
 	
 	void Start()
 	{
@@ -47,7 +47,7 @@ public class PlayerMovementController : MonoBehaviour
 		
 		// Horizontal motion is flattened, keeping its length, then tilted by the ground slope only while
 		// grounded; vertical speed is added separately, per second.
-		controller.Move((controller.isGrounded?incleration:Quaternion.identity)*LevelingOff(transform.TransformDirection(horizonVelocity),Vector3.up)*horizonVelocity.magnitude+Vector3.up*verticalVelocity*Time.deltaTime);
+		controller.Move((controller.isGrounded?inclination:Quaternion.identity)*LevelingOff(transform.TransformDirection(horizonVelocity),Vector3.up)*horizonVelocity.magnitude+Vector3.up*verticalVelocity*Time.deltaTime);
 	}
 	
 	void OnControllerColliderHit(ControllerColliderHit hit)
@@ -56,7 +56,7 @@ public class PlayerMovementController : MonoBehaviour
 		// velocity and jump count.
 		if(Vector3.Angle(Physics.gravity*-1.0f,hit.normal)<controller.slopeLimit)
 		{
-			incleration=Quaternion.FromToRotation(Physics.gravity*-1.0f,hit.normal);
+			inclination=Quaternion.FromToRotation(Physics.gravity*-1.0f,hit.normal);
 			
 			// Holding jump on landing keeps the count, so a held button does not refill jumps.
 			if(!Input.GetButton(jumpInput))
