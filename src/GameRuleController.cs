@@ -38,26 +38,26 @@ public int this[Team team]{
 void Update(){
 	switch(match){
 	case(Match.Survival):
-		int liveCount,jumpCount;
+		int liveCount,deadCount;
 		liveCount = 0;
-		jumpCount = 0;
+		deadCount = 0;
 		foreach(Team team in teams){
 			if(team.live){
 				liveCount ++;
 			}else{
-				jumpCount ++;
+				deadCount ++;
 			}
 		}
 
 		switch(priority){
 		case(Priority.Win):
 			// Win ends once a team is out while at least one still lives.
-			if(0 < liveCount && 0 < jumpCount){
+			if(0 < liveCount && 0 < deadCount){
 				enabled = false;
 			}
 			break;
 		case(Priority.Lose):
-			if(liveCount <= 1 && 0 < jumpCount){
+			if(liveCount <= 1 && 0 < deadCount){
 				enabled = false;
 			}
 			break;

@@ -13,13 +13,13 @@ void Update () {
 	clock = Mathf.Repeat (clock + Time.deltaTime, 1);
 	
 	//  ★速度を取得し、足に対して計算
-	var l = Vector3.Dot (characterController.transform.TransformDirection (Vector3.forward), characterController.velocity);
+	var forward = Vector3.Dot (characterController.transform.TransformDirection (Vector3.forward), characterController.velocity);
 	// Forward and sideways speed in the character's own frame.
-	var w = Vector3.Dot (characterController.transform.TransformDirection (Vector3.right), characterController.velocity);
+	var side = Vector3.Dot (characterController.transform.TransformDirection (Vector3.right), characterController.velocity);
 	
-	left .Calculate (characterController.transform, l, w, mask.value, clock);
+	left .Calculate (characterController.transform, forward, side, mask.value, clock);
 	// Legs are half a cycle apart, so one steps while the other is planted.
-	right.Calculate (characterController.transform, l, w, mask.value, Mathf.Repeat (clock + 0.5f, 1));
+	right.Calculate (characterController.transform, forward, side, mask.value, Mathf.Repeat (clock + 0.5f, 1));
 }
 }
 [Serializable] public class LegChain{
