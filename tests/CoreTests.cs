@@ -216,12 +216,12 @@ public class CoreTests {
 
 	[Fact]
 	public void CurvesFollowTheBernsteinForm() {
-		Assert.Equal(6, Vege.Fact(3.5f));
-		Assert.Equal(12, Vege.Permutation(4, 2));
-		Assert.Equal(6, Vege.Combination(4, 2));
-		Assert.Equal(5, Vege.Evalute(0.5f, 0, 10, 0));
-		Assert.Equal(2.5f, Vege.Evalute(0.25f, 0, 10), 4);
-		Assert.Equal(1, Vege.Evalute(2, 1, 0, 1));
+		Assert.Equal(6, Bezier.Fact(3.5f));
+		Assert.Equal(12, Bezier.Permutation(4, 2));
+		Assert.Equal(6, Bezier.Combination(4, 2));
+		Assert.Equal(5, Bezier.Evaluate(0.5f, 0, 10, 0));
+		Assert.Equal(2.5f, Bezier.Evaluate(0.25f, 0, 10), 4);
+		Assert.Equal(1, Bezier.Evaluate(2, 1, 0, 1));
 	}
 
 	[Fact]

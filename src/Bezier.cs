@@ -1,13 +1,13 @@
 using UnityEngine;
 
-public class Vege {
-private Vege(){}
+public class Bezier {
+private Bezier(){}
 
 /// <summary>
 /// Bernstein-form sum over the values as control points, clamped to their range. Three values give
 /// (1-t)²a + 2t(1-t)b + t²c.
 /// </summary>
-public static float Evalute(float t,params float[] values){
+public static float Evaluate(float t,params float[] values){
 	float ans = 0;
 	int n = values.Length - 1;
 	for(int i=0;i<values.Length;i++){
