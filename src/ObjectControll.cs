@@ -126,11 +126,8 @@ public class ObjectControll : MonoBehaviour
 		dst.position=src.position;
 		dst.rotation=src.rotation;
 		
-		IEnumerator enumerator=src.GetEnumerator();
-		
-		while(enumerator.MoveNext())
+		foreach(Transform child in src)
 		{
-			Transform child=enumerator.Current as Transform;
 			// Find looks only at direct children of dst, so names must match level by level.
 			Transform equivalent=dst.Find(child.name);
 			

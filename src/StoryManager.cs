@@ -60,8 +60,8 @@ private void ToRight(){
 private void OnGUI(){
 	GUI.matrix = Matrix4x4.TRS (Vector3.zero, 
 		                        Quaternion.identity, new Vector3 (
-			(float)Screen.width  / (float)width,
-			(float)Screen.height / (float)height, 1));
+			(float)Screen.width  / width,
+			(float)Screen.height / height, 1));
 	
 	// Background is drawn first so the text appears over it in the same rect.
 	GUI.Label(fieldRect, background, style);

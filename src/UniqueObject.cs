@@ -8,9 +8,8 @@ void Awake(){
 	DontDestroyOnLoad (gameObject);
 
 	var objects = FindObjectsOfType(typeof(UniqueObject));
-	foreach (var unique in objects){
-		var target = unique as UniqueObject;
-		if(gameObject != target.gameObject){
+	foreach (UniqueObject unique in objects){
+		if(gameObject != unique.gameObject){
 			Destroy(gameObject);
 		}
 	}
